@@ -89,8 +89,8 @@ namespace WeekCalendarApp
             MainActivity.selectedWeekNum = System.Convert.ToInt32(_mItems[_position].item_YEARWEEK.ToString().Substring(4));
             // Stored as an offset from the current year, so 2023 viewed during 2025 gives -2.
             WeekSetting.yearOffset = System.Convert.ToInt32(_mItems[_position].item_YEARWEEK.ToString().Substring(0, 4)) - System.DateTime.Now.Year;
-            // Switches to page 2, then rebuilds the layout and the 52-week view in that order.
-            Pages.index = 2;
+            // Switches to page 0, then rebuilds the layout and the 52-week view in that order.
+            Pages.index = 0;
             _mActivity.lay = _mActivity.FindViewById<LinearLayout>(Pages.LinearLayoutViewResId[Pages.index]);
             _mActivity.Relayout();
             _mActivity.Show52Weeks();
