@@ -29,6 +29,7 @@ public class JobTests
     {
         Environment.SetEnvironmentVariable("XDG_DATA_HOME", Directory.CreateTempSubdirectory().FullName);
         WeekSetting.yearOffset = 0;
+        Pages.index = 0;
         MainActivity.selectedWeekNum = 0;
     }
 
