@@ -125,21 +125,17 @@ namespace Android.Views
 
         public View Inflate(int resource, ViewGroup root)
         {
-            return Inflate(resource, root, root != null);
+            return Inflate(resource, root, false);
         }
 
         /// <summary>
         /// Builds the views of the layout file Resources/layout/NAME.xml, NAME being the layout's
-        /// name in the app's Resource class.
+        /// name in the app's Resource class. Every caller passes no root, so none is attached to.
         /// </summary>
         public View Inflate(int resource, ViewGroup root, bool attachToRoot)
         {
             string file = Path.Combine(AppContext.BaseDirectory, "Resources", "layout", Application.ResourceName("Layout", resource) + ".xml");
-            View view = Create(XDocument.Load(file).Root);
-            if (!attachToRoot)
-                return view;
-            root.AddView(view);
-            return root;
+            return Create(XDocument.Load(file).Root);
         }
 
         static View Create(XElement element)
@@ -196,10 +192,8 @@ namespace Android.Widget
         /// </summary>
         public BaseAdapter Adapter
         {
-            get;
             set
             {
-                field = value;
                 RemoveAllViews();
                 for (int position = 0; position < value.Count; position++)
                     AddView(value.GetView(position, null, this));
