@@ -15,7 +15,7 @@ namespace WeekCalendarApp
         public static int[] LayoutResId = { Resource.Layout.activity_main_page0, Resource.Layout.activity_main_none, Resource.Layout.activity_main_none};
         public static int[] LinearLayoutViewResId = { Resource.Id.linearLayoutView0, Resource.Id.linearLayoutViewNone, Resource.Id.linearLayoutViewNone };
         public static int[] ButtonViewResId = { Resource.Id.buttonViewPage0, Resource.Id.buttonViewNone, Resource.Id.buttonViewNone };
-        public static int[] ButtonViewBottomResId = { Resource.Id.buttonViewBottomLayout0, Resource.Id.buttonViewBottomNone, Resource.Id.buttonViewNone };
+        public static int[] ButtonViewBottomResId = { Resource.Id.buttonViewBottomLayout0, Resource.Id.buttonViewBottomNone, Resource.Id.buttonViewBottomNone };
         public static int count = 0;
         public static int index = 0;
         public static int returnPageIndex = 1;
