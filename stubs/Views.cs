@@ -43,7 +43,6 @@ namespace Android.Views
     public enum ViewStates
     {
         Visible = 0,
-        Invisible = 4,
         Gone = 8
     }
 
@@ -76,11 +75,10 @@ namespace Android.Views
             Background = new ColorDrawable(color);
         }
 
-        public bool PerformClick()
+        public void PerformClick()
         {
             listener?.OnClick(this);
             Click?.Invoke(this, EventArgs.Empty);
-            return listener != null || Click != null;
         }
     }
 
