@@ -204,20 +204,20 @@ namespace WeekCalendarApp
                 txWeekNum.SetTextColor(Android.Graphics.Color.DarkBlue);
 
             // Listeners
-            ContentListenerCashBook item = new ContentListenerCashBook();
+            ContentListenerCashBook contListener = new ContentListenerCashBook();
             // mActivity is null until SetActivity is called, and OnClick dereferences it.
             // SetActivity must run before any row is tapped.
-            item.SetActivity(mActivity);
-            item.SetListItem(mWeekItems);
-            item.SetPosition(position);
-            txWeekNum.SetOnClickListener(item);
-            txDay0.SetOnClickListener(item);
-            txDay1.SetOnClickListener(item);
-            txDay2.SetOnClickListener(item);
-            txDay3.SetOnClickListener(item);
-            txDay4.SetOnClickListener(item);
-            txDay5.SetOnClickListener(item);
-            txDay6.SetOnClickListener(item);
+            contListener.SetActivity(mActivity);
+            contListener.SetListItem(mWeekItems);
+            contListener.SetPosition(position);
+            txWeekNum.SetOnClickListener(contListener);
+            txDay0.SetOnClickListener(contListener);
+            txDay1.SetOnClickListener(contListener);
+            txDay2.SetOnClickListener(contListener);
+            txDay3.SetOnClickListener(contListener);
+            txDay4.SetOnClickListener(contListener);
+            txDay5.SetOnClickListener(contListener);
+            txDay6.SetOnClickListener(contListener);
 
             return row;
         }
@@ -239,7 +239,7 @@ namespace WeekCalendarApp
     /// </summary>
     public class ContentListenerCashBook : MainActivity, View.IOnClickListener
     {
-        private List<WeekItem> _mCashBooks;
+        private List<WeekItem> _mWeekItems;
         private int _position;
         private MainActivity _mActivity;
 
@@ -256,7 +256,7 @@ namespace WeekCalendarApp
             // The week number is read as the two characters at index 2 and 3 of WeekNum. For
             // example "Wk07..." gives 7. A WeekNum shorter than 4 characters, or without digits
             // there, throws.
-            MainActivity.selectedWeekNum = Convert.ToInt32(_mCashBooks[_position].WeekNum.Substring(2, 2));
+            MainActivity.selectedWeekNum = Convert.ToInt32(_mWeekItems[_position].WeekNum.Substring(2, 2));
             seletedItemOfWeek = _mActivity.FindViewById<TextView>(Resource.Id.txSeletedItemOfWeek);
             // The year shown is the current year plus the year offset. For example, 2024 with
             // offset 1 gives "...-2025", and the week is padded to two digits, as in "07".
@@ -280,7 +280,7 @@ namespace WeekCalendarApp
 
         public void SetListItem(List<WeekItem> items)
         {
-            _mCashBooks = items;
+            _mWeekItems = items;
         }
 
         public void SetPosition(int pos)
