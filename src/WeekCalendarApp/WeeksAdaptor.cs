@@ -252,12 +252,11 @@ namespace WeekCalendarApp
         {
             _mActivity.FindViewById<FrameLayout>(Resource.Id.StatisticsFrameLayout).Visibility = ViewStates.Visible;
 
-            var seletedItemOfWeek = _mActivity.FindViewById<TextView>(Resource.Id.txWeekNum);
             // The week number is read as the two characters at index 2 and 3 of WeekNum. For
             // example "Wk07..." gives 7. A WeekNum shorter than 4 characters, or without digits
             // there, throws.
             MainActivity.selectedWeekNum = Convert.ToInt32(_mWeekItems[_position].WeekNum.Substring(2, 2));
-            seletedItemOfWeek = _mActivity.FindViewById<TextView>(Resource.Id.txSeletedItemOfWeek);
+            var seletedItemOfWeek = _mActivity.FindViewById<TextView>(Resource.Id.txSeletedItemOfWeek);
             // The year shown is the current year plus the year offset. For example, 2024 with
             // offset 1 gives "...-2025", and the week is padded to two digits, as in "07".
             seletedItemOfWeek.Text = "Notes for week #" + MainActivity.selectedWeekNum.ToString("00") + "-" + (DateTime.Now.Year + WeekSetting.yearOffset).ToString("0000");
