@@ -74,9 +74,7 @@ public class AppWidget1 : AppWidgetProvider
         // Base handling must stay so the refresh button keeps redrawing the widget.
         base.OnReceive(context, intent);
 
-        var whichWidget = intent.Action;
-
-        if (AnnouncementClick.Equals(whichWidget))
+        if (AnnouncementClick.Equals(intent.Action))
         {
             PackageManager packageManager = context.PackageManager;
             try

@@ -76,9 +76,7 @@ public class AppWidget1_01 : AppWidgetProvider
         // action is checked.
         base.OnReceive(context, intent);
 
-        var whichWidget = intent.Action;
-
-        if (AnnouncementClick.Equals(whichWidget))
+        if (AnnouncementClick.Equals(intent.Action))
         {
             PackageManager packageManager = context.PackageManager;
             try

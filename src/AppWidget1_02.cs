@@ -75,9 +75,7 @@ public class AppWidget1_02 : AppWidgetProvider
         // path.
         base.OnReceive(context, intent);
 
-        var whichWidget = intent.Action;
-
-        if (AnnouncementClick.Equals(whichWidget))
+        if (AnnouncementClick.Equals(intent.Action))
         {
             PackageManager packageManager = context.PackageManager;
             try
