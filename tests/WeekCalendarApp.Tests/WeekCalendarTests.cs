@@ -16,16 +16,16 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// The jobs of Week Calendar, run as the stand-in host runs them, each on a new data folder.
+/// What Week Calendar does, run as the stand-in host runs them, each on a new data folder.
 /// </summary>
-public class JobTests
+public class WeekCalendarTests
 {
     static readonly int Year = DateTime.Now.Year;
     static readonly int CurWeek = ISOWeek.GetWeekOfYear(DateTime.Now);
     static readonly int[] DayIds = { Resource.Id.txDay0, Resource.Id.txDay1, Resource.Id.txDay2, Resource.Id.txDay3, Resource.Id.txDay4, Resource.Id.txDay5, Resource.Id.txDay6 };
     readonly Context context = Application.Context;
 
-    public JobTests()
+    public WeekCalendarTests()
     {
         Environment.SetEnvironmentVariable("XDG_DATA_HOME", Directory.CreateTempSubdirectory().FullName);
         WeekSetting.yearOffset = 0;
